@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using Verse;
+using Verse.AI;
+using RimWorld;
+
+namespace ArachnaeSwarm
+{
+    // Sibling class "JobGiver_PlantHarvest"
+
+    /// <summary>
+    /// Plant cutting job giver based on the vanilla PlantsCut work giver.
+    /// </summary>
+    public class JobGiver_PlantCutting : ThinkNode_JobGiver
+    {
+        private WorkGiverDef cutWorkGiverDef = null;
+        private bool triedToLoad = false;
+
+        /// <summary>
+        /// Returns a cutting job from the vanilla PlantsCut worker, or null when none applies.
+        /// </summary>
+        protected override Job TryGiveJob(Pawn pawn)
+        {
+            // Lazy load: Find the WorkGiverDef if we haven't already
+            if (!triedToLoad || cutWorkGiverDef == null)
+            {
+                triedToLoad = true;
+                cutWorkGiverDef = DefDatabase<WorkGiverDef>.GetNamed("PlantsCut", false);
+                if (cutWorkGiverDef == null)
+                {
+                    // Log failure once if not found later
+                    Log.ErrorOnce("[ArachnaeSwarm] Could not find WorkGiverDef named 'PlantsCut'. Plant Cutting will not work.", 847595);
+                    return null;
+                }
+            }
+
+            var workGiver = cutWorkGiverDef?.Worker as WorkGiver_Scanner;
+            if (workGiver != null)
+            {
+                // The result is never used; NonScanJob below picks the job itself.
+                IEnumerable<Thing> potentialThings = workGiver.PotentialWorkThingsGlobal(pawn);
+                // ShouldSkip and missing capacities rule the pawn out before any job is asked for.
+                if (!workGiver.ShouldSkip(pawn, false) && workGiver.MissingRequiredCapacity(pawn) == null)
+                {
+                    return workGiver.NonScanJob(pawn);
+                }
+            }
+            else
+            {
+                 Log.Warning($"[ArachnaeSwarm] WorkGiverDef 'PlantsCut' Worker is not a WorkGiver_Scanner for pawn {pawn?.LabelShort ?? "NULL"}.");
+            }
+
+            return null; // No valid job found
+        }
+
+        /// <summary>
+        /// Rejects forbidden things and things the worker would give no job for.
+        /// </summary>
+        private static bool Validator(Pawn pawn, WorkGiver_Scanner workGiver, Thing t)
+        {
+             if (t.IsForbidden(pawn)) return false;
+             Job job = workGiver.JobOnThing(pawn, t, false);
+             return job != null;
+        }
+    }
+} // End namespace
