@@ -27,6 +27,14 @@ namespace ArachnaeSwarm
         public WorkTypeDef workType;   // grants this work type capability
     }
 
+    // Helper class for XML definition
+    public class SkillLevelEntry
+    {
+        public SkillDef skill;
+        public int level;
+        public bool disableDecay;   // clears the skill's passion
+    }
+
     /// <summary>
     /// Component to configure pawn work settings and skills on spawn.
     /// </summary>
