@@ -1,4 +1,4 @@
-// Stands in for the game's start-up: reads the mod folders' Assemblies/ and Defs/, binds [DefOf] classes
+// Stands in for RimWorld's start-up: reads the mod folders' Assemblies/ and Defs/, binds [DefOf] classes
 // and runs [StaticConstructorOnStartup] classes.
 using System;
 using System.Collections;

@@ -1,4 +1,4 @@
-// Stands in for the game's RimWorld namespace: DefOfs, creatures' trackers and work givers.
+// Stands in for RimWorld's RimWorld namespace: DefOfs, creatures' trackers and work givers.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stands in for the game's Verse.AI namespace: think nodes and jobs.
+// Stands in for RimWorld's Verse.AI namespace: think nodes and jobs.
 using System.Collections.Generic;
 using System.Linq;
 using RimWorld;

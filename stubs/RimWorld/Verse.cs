@@ -1,4 +1,4 @@
-// Stands in for the game's Verse namespace: defs, things, creatures and the log.
+// Stands in for RimWorld's Verse namespace: defs, things, creatures and the log.
 using System;
 using System.Collections.Generic;
 using System.Linq;
