@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Verse;
 using Verse.AI;
 using RimWorld;
@@ -36,12 +37,12 @@ namespace ArachnaeSwarm
             var workGiver = cutWorkGiverDef?.Worker as WorkGiver_Scanner;
             if (workGiver != null)
             {
-                // The result is never used; NonScanJob below picks the job itself.
+                // The first of these that passes the Validator gives the job.
                 IEnumerable<Thing> potentialThings = workGiver.PotentialWorkThingsGlobal(pawn);
                 // ShouldSkip and missing capacities rule the pawn out before any job is asked for.
                 if (!workGiver.ShouldSkip(pawn, false) && workGiver.MissingRequiredCapacity(pawn) == null)
                 {
-                    return workGiver.NonScanJob(pawn);
+                    return potentialThings.Where(t => Validator(pawn, workGiver, t)).Select(t => workGiver.JobOnThing(pawn, t, false)).FirstOrDefault();
                 }
             }
             else

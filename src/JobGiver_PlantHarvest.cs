@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Verse;
 using Verse.AI;
 using RimWorld;
@@ -36,12 +37,12 @@ namespace ArachnaeSwarm
             var workGiver = harvestWorkGiverDef?.Worker as WorkGiver_Scanner;
             if (workGiver != null)
             {
-                // Unused result; the job comes from NonScanJob.
+                // The first of these that passes HarvestValidator gives the job.
                 IEnumerable<Thing> potentialThings = workGiver.PotentialWorkThingsGlobal(pawn);
                 // Both checks must pass, or no harvest job is given.
                 if (!workGiver.ShouldSkip(pawn, false) && workGiver.MissingRequiredCapacity(pawn) == null)
                 {
-                    return workGiver.NonScanJob(pawn);
+                    return potentialThings.Where(t => HarvestValidator(pawn, workGiver, t)).Select(t => workGiver.JobOnThing(pawn, t, false)).FirstOrDefault();
                 }
             }
              else

@@ -1,3 +1,4 @@
+using System.Linq;
 using Verse;
 using Verse.AI;
 using RimWorld;
@@ -39,7 +40,7 @@ namespace ArachnaeSwarm
                  // sowing job.
                  if (!workGiver.ShouldSkip(pawn, false) && workGiver.MissingRequiredCapacity(pawn) == null)
                 {
-                    return workGiver.NonScanJob(pawn);
+                    return workGiver.PotentialWorkThingsGlobal(pawn).Select(t => workGiver.JobOnThing(pawn, t, false)).FirstOrDefault(j => j != null);
                 }
             }
              else

@@ -139,8 +139,6 @@ namespace RimWorld
         public virtual bool ShouldSkip(Pawn pawn, bool forced = false) => !PotentialWorkThingsGlobal(pawn).Any();
 
         public virtual Job JobOnThing(Pawn pawn, Thing t, bool forced = false) => t.IsForbidden(pawn) ? null : new Job { workGiverDef = def, targetA = t };
-
-        public virtual Job NonScanJob(Pawn pawn) => PotentialWorkThingsGlobal(pawn).Select(t => JobOnThing(pawn, t)).FirstOrDefault(j => j != null);
     }
 
     public static class ForbidUtility
