@@ -59,8 +59,7 @@ namespace ArachnaeSwarm
         private static bool Validator(Pawn pawn, WorkGiver_Scanner workGiver, Thing t)
         {
              if (t.IsForbidden(pawn)) return false;
-             Job job = workGiver.JobOnThing(pawn, t, false);
-             return job != null;
+             return workGiver.JobOnThing(pawn, t, false) != null;
         }
     }
 } // End namespace
