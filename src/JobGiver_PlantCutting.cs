@@ -6,8 +6,6 @@ using RimWorld;
 
 namespace ArachnaeSwarm
 {
-    // Sibling class "JobGiver_PlantHarvest"
-
     /// <summary>
     /// Plant cutting job giver based on the vanilla PlantsCut work giver.
     /// </summary>

@@ -6,8 +6,6 @@ using RimWorld;
 
 namespace ArachnaeSwarm
 {
-    // Sibling class "JobGiver_PlantCutting"
-    
     /// <summary>
     /// Plant harvesting job giver based on the vanilla GrowerHarvest work giver.
     /// </summary>

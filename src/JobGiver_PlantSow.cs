@@ -5,8 +5,6 @@ using RimWorld;
 
 namespace ArachnaeSwarm
 {
-    // Sibling class "JobGiver_PlantHarvest"
-    
     /// <summary>
     /// Plant sowing job giver based on the vanilla GrowerSow work giver.
     /// </summary>
